@@ -1,6 +1,7 @@
 // Stand-in for Unity's scene manager (UnityEngine.SceneManagement): a load replaces the current
 // scene's objects at the next frame, and sceneLoaded asks the host to lay out the new scene.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine.SceneManagement
@@ -49,7 +50,7 @@ namespace UnityEngine.SceneManagement
             {
                 return;
             }
-            GameObject.all = new System.Collections.Generic.List<GameObject>();
+            GameObject.all = new List<GameObject>();
             active = new Scene { name = pending };
             pending = null;
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
