@@ -56,10 +56,7 @@ namespace UnityEngine.SceneManagement
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
             foreach (GameObject go in GameObject.all.Where(o => o.activeSelf).ToArray())
             {
-                foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>().Where(s => s.enabled))
-                {
-                    script.Invoke("OnEnable");
-                }
+                go.Enable();
             }
         }
     }

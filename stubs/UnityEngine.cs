@@ -50,16 +50,23 @@ namespace UnityEngine
                 return;
             }
             active = value;
+            if (value)
+            {
+                Enable();
+                return;
+            }
             foreach (MonoBehaviour script in GetComponents<MonoBehaviour>())
             {
-                if (!value)
-                {
-                    script.StopAllCoroutines();
-                }
-                else if (script.enabled)
-                {
-                    script.Invoke("OnEnable");
-                }
+                script.StopAllCoroutines();
+            }
+        }
+
+        // Runs OnEnable on the enabled scripts, as when the object turns active or its scene loads
+        internal void Enable()
+        {
+            foreach (MonoBehaviour script in GetComponents<MonoBehaviour>().Where(s => s.enabled))
+            {
+                script.Invoke("OnEnable");
             }
         }
 
