@@ -70,6 +70,9 @@ public static class Program
                     GameObject trigger = Find(words[1]);
                     Frames(float.Parse(words[3], CultureInfo.InvariantCulture), () => trigger.SendMessage("OnTriggerStay", other));
                     break;
+                case "leave":
+                    Find(words[1]).SendMessage("OnTriggerExit", Find(words[2]).GetComponent<Collider>());
+                    break;
                 case "show":
                     Show(Find(words[1]));
                     break;

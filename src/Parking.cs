@@ -76,6 +76,16 @@ public class Parking : MonoBehaviour
         }
     }
 
+    // Leaving the spot starts the 4 seconds over.
+    void OnTriggerExit(Collider other)
+    {
+        if ((other.gameObject.tag == "Player") && (!isUp))
+        {
+            sec = 4f;
+            ParkingTimeSlider.value = 0f;
+        }
+    }
+
     /// <summary>
     /// Waits 1 s before showing the parked text, pausing, and awarding a score of 100 to
     /// "GameManager".

@@ -116,7 +116,8 @@ public class JobTests : GameTest
     public void ParkingFourSecondsCompletesTheLevel()
     {
         Open("GamePlay");
-        Run("stay ParkingSpot Player 1.5");
+        Run("stay ParkingSpot Player 3", "leave ParkingSpot Player", "stay ParkingSpot Player 1.5");
+        Assert.True(Active("CarControls"));
         Assert.True(Active("Slider"));
         Assert.Equal("1", Get<Text>("CountDownText").text);
         Run("stay ParkingSpot Player 2.6");
