@@ -102,9 +102,9 @@ public class StoreManager : MonoBehaviour
 
         // Stats are divided by 100 to form a 0..1 fill, so specs are meant to be on a 0..100
         // scale; values above 100 saturate the image.
-        specsSlider[0].fillAmount = Mathf.Lerp(specsSlider[0].fillAmount, (float)ModelSpecs[arrayIndex].EngineRPM / 100, Time.deltaTime);
-        specsSlider[1].fillAmount = Mathf.Lerp(specsSlider[1].fillAmount, (float)ModelSpecs[arrayIndex].Speed / 100, Time.deltaTime);
-        specsSlider[2].fillAmount = Mathf.Lerp(specsSlider[2].fillAmount, (float)ModelSpecs[arrayIndex].Stability / 100, Time.deltaTime);
+        specsSlider[0].fillAmount = Mathf.Lerp(specsSlider[0].fillAmount, ModelSpecs[arrayIndex].EngineRPM / 100, Time.deltaTime);
+        specsSlider[1].fillAmount = Mathf.Lerp(specsSlider[1].fillAmount, ModelSpecs[arrayIndex].Speed / 100, Time.deltaTime);
+        specsSlider[2].fillAmount = Mathf.Lerp(specsSlider[2].fillAmount, ModelSpecs[arrayIndex].Stability / 100, Time.deltaTime);
 
         // Eases the camera toward a point 15 units back along its own forward axis from the model,
         // raised by cameraOffset.

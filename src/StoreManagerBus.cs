@@ -102,9 +102,9 @@ public class StoreManagerBus : MonoBehaviour
 
         // Specs on a 0..100 scale map to a 0..1 fill; each frame moves the fill a fraction
         // deltaTime of the remaining gap.
-        specsSlider[0].fillAmount = Mathf.Lerp(specsSlider[0].fillAmount, (float)ModelSpecs[arrayIndex].EngineRPM / 100, Time.deltaTime);
-        specsSlider[1].fillAmount = Mathf.Lerp(specsSlider[1].fillAmount, (float)ModelSpecs[arrayIndex].Speed / 100, Time.deltaTime);
-        specsSlider[2].fillAmount = Mathf.Lerp(specsSlider[2].fillAmount, (float)ModelSpecs[arrayIndex].Stability / 100, Time.deltaTime);
+        specsSlider[0].fillAmount = Mathf.Lerp(specsSlider[0].fillAmount, ModelSpecs[arrayIndex].EngineRPM / 100, Time.deltaTime);
+        specsSlider[1].fillAmount = Mathf.Lerp(specsSlider[1].fillAmount, ModelSpecs[arrayIndex].Speed / 100, Time.deltaTime);
+        specsSlider[2].fillAmount = Mathf.Lerp(specsSlider[2].fillAmount, ModelSpecs[arrayIndex].Stability / 100, Time.deltaTime);
 
         // Camera keeps 15 units behind the model along its view direction, plus cameraOffset.
         StoreCamera.transform.position = Vector3.Lerp(StoreCamera.transform.position, ModelSpecs[arrayIndex].itemPos + (-StoreCamera.transform.forward * 15) + cameraOffset, Time.deltaTime * 5);
