@@ -57,8 +57,7 @@ public class Parking : MonoBehaviour
                 ParkingTimeSlider.value += Time.deltaTime;
                 CountDownText.enabled = true;
                 // Truncates to whole seconds, so 2.7 shows as "2".
-                int Count = (int)ParkingTimeSlider.value;
-                CountDownText.text = Count.ToString();
+                CountDownText.text = ((int)ParkingTimeSlider.value).ToString();
 
             }
             sec -= Time.deltaTime;
