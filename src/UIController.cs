@@ -158,7 +158,7 @@ public class UIController : MonoBehaviour
     public void Crashed(float damage)
     {
         BusDamage += damage;
-        StartCoroutine(DamageimgCOntrol());
+        StartCoroutine(DamageImgControl());
         Debug.Log(BusDamage);
         if (BusDamage >= 100 && !isCrash && !gameManager.gameOver)
         {
@@ -182,7 +182,7 @@ public class UIController : MonoBehaviour
     /// crash screen. WaitForSeconds uses scaled time, so with timeScale at 0 the panel stays on
     /// until time resumes.
     /// </summary>
-    IEnumerator DamageimgCOntrol()
+    IEnumerator DamageImgControl()
     {
         if (!gameManager.gameOver && !isCrash)
         {
